@@ -29,10 +29,12 @@ public static class Host {
 	static void Build () {
 		if (level == "sumi")
 			Sumi();
+		else
+			Hands();
 	}
 
-	// A line a frame: "touch X Y", "up", "key NAME", "frames N", and "show", which prints the
-	// scene and takes no frame.
+	// A line a frame: "touch X Y", "up", "key NAME", "frames N", "left X Y Z" and "right X Y Z"
+	// in place of a hand-tracking device, and "show", which prints the scene and takes no frame.
 	public static void Run (TextReader input) {
 		string line;
 		while (!Application.quitting && (line = input.ReadLine()) != null) {
@@ -52,6 +54,8 @@ public static class Host {
 				keys = new[] { Enum.Parse<KeyCode>(w[1]) };
 			else if (w[0] == "frames")
 				frames = int.Parse(w[1]);
+			else if (w[0] == "left" || w[0] == "right")
+				GameObject.Find(w[0] == "left" ? "LeftHand" : "RightHand").transform.position = new Vector3(Number(w[1]), Number(w[2]), Number(w[3]));
 			else if (w[0] == "show") {
 				Show();
 				frames = 0;
@@ -109,6 +113,54 @@ public static class Host {
 		app.Spawner = Prefab("brush");
 		app.lotusObj = Prefab("lotus");
 		app.lotusObj.AddComponent<bloom>();
+	}
+
+	// Both hands, drawing in drawings, with the keys that pick their mode.
+	static void Hands () {
+		GameObject drawings = new GameObject("drawings");
+		GameObject cursor = new GameObject("cursor");
+		cursor.AddComponent<cursorTrail>();
+		cursor.AddComponent<rotateown>();
+		GameObject iceFilter = new GameObject("iceFilter");
+		iceFilter.active = false;
+		GameObject control = new GameObject("control");
+		control.AddComponent<quitBack>();
+		handControl start = control.AddComponent<handControl>();
+		GameObject quad = new GameObject("quad");
+		quad.renderer.material = new Material("uvQuad");
+		quad.AddComponent<RotateUVs>();
+
+		GameObject left = new GameObject("LeftHand");
+		left.transform.position = new Vector3(-100, 0, 0);
+		handTracker hand = left.AddComponent<handTracker>();
+		hand.drawings = drawings;
+		hand.cursor = cursor;
+		hand.iceFilter = iceFilter;
+		hand.drawingPrefab = Prefab("drawingPrefab");
+		hand.iceTrail = Prefab("iceTrail");
+		hand.lightWhirl = Prefab("lightWhirl");
+		hand.sumiStroke = Prefab("sumiStroke");
+		hand.waterColourOld = Prefab("waterColourOld");
+		hand.waterBlobBlue = Prefab("waterBlobBlue");
+		hand.waterBlobGreen = Prefab("waterBlobGreen");
+		hand.inkGrow = Prefab("inkGrow");
+		hand.inkGrow.AddComponent<bloom>();
+		hand.lotusPrefab = Prefab("lotusPrefab");
+		hand.lotusPrefab.AddComponent<bloom>();
+		hand.sumiSplats = Enumerable.Range(0, 5).Select(i => Prefab("sumiSplat" + i)).ToArray();
+		hand.waterSplat = Enumerable.Range(0, 5).Select(i => Prefab("waterSplat" + i)).ToArray();
+		foreach (GameObject splat in hand.waterSplat)
+			splat.AddComponent<splatStop>();
+		hand.matTransparent = new Material("transparent");
+		hand.matGrowth = Materials("growth", 18);
+		hand.matBalance = Materials("balance", 24);
+		hand.iceMat = Materials("ice", 3);
+		hand.lightMat = Materials("light", 3);
+		hand.inkGrowMat = Materials("inkGrow", 3);
+		hand.sumiBrush = Materials("sumiBrush", 4);
+		GameObject right = (GameObject)GameObject.Instantiate(left, new Vector3(100, 0, 0), Quaternion.identity);
+		right.name = "RightHand";
+		start.hands = new[] { left, right };
 	}
 
 	// An object that a touch can hit.

@@ -229,9 +229,7 @@ public class handTracker : MonoBehaviour {
 				else if (sumiHoldCount == 80)
 				{
 					holdObj = Instantiate(inkGrow, transform.position + new Vector3(0,0,-20), transform.rotation) as GameObject;
-					// This sets the material on the inkGrow prefab rather than on holdObj, so the
-					// new material shows on the next bloom.
-					inkGrow.renderer.material = inkGrowMat[Random.Range(0,3)];
+					holdObj.renderer.material = inkGrowMat[Random.Range(0,3)];
 					// z is pinned to -170 regardless of where the hand is.
 					holdObj.transform.position = new Vector3(holdObj.transform.position.x, holdObj.transform.position.y, -170);
 					int holdAngle = Random.Range(0,361);
