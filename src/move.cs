@@ -157,6 +157,7 @@ void Update ()
 								// Parenting to Junk is what lets CLEAR destroy it later.
 								lotusSpawn.transform.parent = Junk.transform;
 							}
+							holdpos = hit.point;
 							counter = 0;
 						}
 						 // After 15 still frames, one lotus spawns. The counter then runs past 15,
@@ -189,9 +190,13 @@ void Update ()
 			else if(hit.transform.name=="SAVE")
 				{
 					
+					if(!clicked)
+					{
 					menubtn.active = false;
 					pausebtn.active = false;
 					gameObject.SendMessage("captureSS");
+					clicked = true;
+					}
 					
 				}
 			else if(hit.transform.name=="CLEAR")

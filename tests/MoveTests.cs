@@ -69,6 +69,9 @@ public class MoveTests {
 		Play.Run("frames 5");
 		Assert.Equal(grown, lotus.transform.localScale.x);
 		Assert.Equal(Play.Get("Junk").transform, lotus.transform.parent);
+		// Held still again at the new spot, the same stroke blooms another.
+		Play.Run("frames 10");
+		Assert.Equal(2, Engine.scene.Count(o => o.name == "lotus(Clone)"));
 
 		Play.Run("up", "frames 1", "touch 240 400", "frames 20", "up");
 		lotus = Play.Get("lotus(Clone)");
@@ -92,6 +95,13 @@ public class MoveTests {
 		Play.Tap(160, 300);
 		Assert.False(Play.Get("pSuccess").active);
 		Assert.True(Play.Get("MENUBTN").active && Play.Get("PAUSEBTN").active);
+		// A finger held on SAVE saves once, even when Escape closes the success panel under it.
+		before = Directory.GetFiles(".", "sumi*.png");
+		Play.Run("touch 180 40", "key Escape", "frames 2", "up", "frames 1");
+		string[] shots = Directory.GetFiles(".", "sumi*.png").Except(before).ToArray();
+		foreach (string s in shots)
+			File.Delete(s);
+		Assert.Single(shots);
 	}
 
 	[Fact]
