@@ -84,8 +84,8 @@ public class handTracker : MonoBehaviour {
 	{
 		if (started == true)
 		{
-			// count is a frame counter reset by startGen; all timing below is in frames, so it
-			// depends on frame rate.
+			// count is a frame counter reset by startGen and by each ice or light hand-off; all
+			// timing below is in frames, so it depends on frame rate.
 			count += 1;
 			
 			if (gameMode == 2) //ice painting section starts
@@ -116,6 +116,7 @@ public class handTracker : MonoBehaviour {
 					spawn2.renderer.material = iceMat[Random.Range(0,3)];
 					spawn2.transform.parent = transform;
 					spawnNow = false;
+					count = 0;
 				}
 			}
 			
@@ -513,6 +514,7 @@ public class handTracker : MonoBehaviour {
 					spawn2.renderer.material = lightMat[Random.Range(0,3)];
 					spawn2.transform.parent = transform;
 					spawnNow = false;
+					count = 0;
 				}
 			}//light section end
 			
@@ -731,6 +733,8 @@ public class handTracker : MonoBehaviour {
 			// hand-off.
 			spawn1.particleEmitter.emit = false;
 			spawn1.transform.parent = transform;
+			// spawn2 starts on the same placeholder, so StopGen before the first splat stops it.
+			spawn2 = spawn1;
 			sumiHoldPos = transform.position;
 		}
 		else if (gameMode == 5)
@@ -775,7 +779,11 @@ public class handTracker : MonoBehaviour {
 		}
 		else if (gameMode == 5)
 		{
-			spawn1.transform.parent = drawings.transform;
+			// Before the first stroke spawn1 is still the sumiStroke prefab, which stays as it is.
+			if (spawn1 != sumiStroke)
+			{
+				spawn1.transform.parent = drawings.transform;
+			}
 		}
 		else if (gameMode == 6)
 		{
