@@ -476,15 +476,13 @@ public class handTracker : MonoBehaviour {
 					spawn1.transform.parent = drawings.transform;
 					// Splats are named by counter plus hand suffix so the next one can find its
 					// predecessor and face toward it.
-					spawn1.name = (objCounter).ToString()+trackerCheck;
+					spawn1.name = objCounter.ToString()+trackerCheck;
 					
 					if (objCounter != 1)
 					{
 						GameObject findObject;
-						int holdCounter = objCounter-1;
-						findObject = GameObject.Find(holdCounter.ToString()+trackerCheck);
-						Vector3 placeholder = findObject.transform.position;
-						Vector3 target = new Vector3(placeholder.x, findObject.transform.position.y, spawn1.transform.position.z);
+						findObject = GameObject.Find((objCounter-1).ToString()+trackerCheck);
+						Vector3 target = new Vector3(findObject.transform.position.x, findObject.transform.position.y, spawn1.transform.position.z);
 						spawn1.transform.LookAt(target);
 						spawn1.transform.RotateAroundLocal(Vector3.forward,90);
 					}
@@ -662,7 +660,7 @@ public class handTracker : MonoBehaviour {
 					spawn1 = Instantiate(chosenBlob, transform.position + new Vector3(tempRandomX,tempRandomY,15), transform.rotation) as GameObject;
 					spawn1.transform.localScale = new Vector3(scaleRandom,scaleRandom,scaleRandom);
 					spawn1.transform.parent = drawings.transform;
-					spawn1.name = (objCounter).ToString()+trackerCheck;
+					spawn1.name = objCounter.ToString()+trackerCheck;
 					
 					if (objCounter != 1)
 					{
@@ -670,8 +668,7 @@ public class handTracker : MonoBehaviour {
 						// Relies on the previous splat of this hand still existing under its name;
 						// Find returns null otherwise.
 						findObject = GameObject.Find((objCounter-1).ToString()+trackerCheck);
-						Vector3 placeholder = findObject.transform.position;
-						Vector3 target = new Vector3(placeholder.x, findObject.transform.position.y, spawn1.transform.position.z);
+						Vector3 target = new Vector3(findObject.transform.position.x, findObject.transform.position.y, spawn1.transform.position.z);
 						spawn1.transform.LookAt(target,Vector3.forward);
 					}
 					spawnNow = false;
