@@ -25,7 +25,7 @@ public class handTracker : MonoBehaviour {
 	int gameMode;
 	public Material matTransparent;
 	int objCounter;
-	string trackerCheck;
+	string handSuffix;
 	public GameObject cursor;
 	public GameObject iceTrail;
 	public GameObject soloBlob;
@@ -72,11 +72,11 @@ public class handTracker : MonoBehaviour {
 	{
 		if (name == "LeftHand")
 		{
-			trackerCheck = "l";
+			handSuffix = "l";
 		}
 		else if (name == "RightHand")
 		{
-			trackerCheck = "r";
+			handSuffix = "r";
 		}
 	}
 	
@@ -476,12 +476,12 @@ public class handTracker : MonoBehaviour {
 					spawn1.transform.parent = drawings.transform;
 					// Splats are named by counter plus hand suffix so the next one can find its
 					// predecessor and face toward it.
-					spawn1.name = objCounter.ToString()+trackerCheck;
+					spawn1.name = objCounter.ToString()+handSuffix;
 					
 					if (objCounter != 1)
 					{
 						GameObject findObject;
-						findObject = GameObject.Find((objCounter-1).ToString()+trackerCheck);
+						findObject = GameObject.Find((objCounter-1).ToString()+handSuffix);
 						Vector3 target = new Vector3(findObject.transform.position.x, findObject.transform.position.y, spawn1.transform.position.z);
 						spawn1.transform.LookAt(target);
 						spawn1.transform.RotateAroundLocal(Vector3.forward,90);
@@ -660,14 +660,14 @@ public class handTracker : MonoBehaviour {
 					spawn1 = Instantiate(chosenBlob, transform.position + new Vector3(tempRandomX,tempRandomY,15), transform.rotation) as GameObject;
 					spawn1.transform.localScale = new Vector3(scaleRandom,scaleRandom,scaleRandom);
 					spawn1.transform.parent = drawings.transform;
-					spawn1.name = objCounter.ToString()+trackerCheck;
+					spawn1.name = objCounter.ToString()+handSuffix;
 					
 					if (objCounter != 1)
 					{
 						GameObject findObject;
 						// Relies on the previous splat of this hand still existing under its name;
 						// Find returns null otherwise.
-						findObject = GameObject.Find((objCounter-1).ToString()+trackerCheck);
+						findObject = GameObject.Find((objCounter-1).ToString()+handSuffix);
 						Vector3 target = new Vector3(findObject.transform.position.x, findObject.transform.position.y, spawn1.transform.position.z);
 						spawn1.transform.LookAt(target,Vector3.forward);
 					}

@@ -137,13 +137,13 @@ void Update ()
 					else
 					{
 						SpawnedObj.transform.position = hit.point+offSet;
-						Vector3 temp = hit.point - holdpos;
+						Vector3 drift = hit.point - holdpos;
 
 
 						// The finger counts as still while it stays within
 						// percentageDifferenceAllowed of hit.point's own length. For example, a
 						// hit 10 units from the origin allows 2 units of drift.
-						if(temp.sqrMagnitude<=(hit.point*percentageDifferenceAllowed).sqrMagnitude)
+						if(drift.sqrMagnitude<=(hit.point*percentageDifferenceAllowed).sqrMagnitude)
 						{
 							if(menubtn.active)
 								counter++;
